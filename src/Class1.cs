@@ -187,10 +187,8 @@ namespace BarcodePrintDll
                 {
                     return "未传入控件值";
                 }
-                // ModelValue must have as many rows as ModelName has names, although only row 0 is
-                // read. With three names, three rows are required even when just the first one is
-                // used.
-                if (modelName.Length != modelValue.Length)
+                // Only row 0 is read, so its values must match the names one for one.
+                if (modelName.Length != modelValue[0].Length)
                 {
                     return "控件名和值的数量不一致";
                 }
@@ -209,8 +207,7 @@ namespace BarcodePrintDll
                                     //给相应的标签赋值
                                     if (modelValue[0][j] != null)
                                     {
-                                        // Only modelValue[0] is read. That row must hold one entry
-                                        // per name, or an index exception is raised.
+                                        // Only modelValue[0] is read.
                                         label.SubStrings[i].Value = modelValue[0][j].Trim().ToString();
                                     }
                                     else

@@ -67,7 +67,7 @@ namespace BarcodePrintDll.Tests
         [Fact]
         public void PrintMorePrintsTheFirstRowPrintCountTimes()
         {
-            Print print = NewPrint(Names, new[] { new[] { "Widget", "0001" }, new[] { "Gadget", "0002" } });
+            Print print = NewPrint(Names, new[] { new[] { "Widget", "0001" } });
             print.PrintCount = 3;
 
             string[] printed = Printed(print.PrintMore, out string result);
@@ -79,12 +79,13 @@ namespace BarcodePrintDll.Tests
         [Fact]
         public void PrintOneAndPrintMoreReturnAMessageForBadNamesOrValues()
         {
-            string[][] twoRows = { new[] { "Widget", "0001" }, new[] { "Gadget", "0002" } };
-            AssertBothReturn("未传入控件名", new string[0], twoRows);
+            string[][] oneRow = { new[] { "Widget", "0001" } };
+            AssertBothReturn("未传入控件名", new string[0], oneRow);
             AssertBothReturn("未传入控件值", Names, new string[0][]);
             AssertBothReturn("控件名的数量不一致", new[] { "Name" }, new[] { new[] { "Widget" } });
-            AssertBothReturn("控件值为空", Names, new[] { new[] { "Widget", null }, twoRows[1] });
-            AssertBothReturn("控件名为空", new[] { "Name", null }, twoRows);
+            AssertBothReturn("控件值为空", Names, new[] { new[] { "Widget", null } });
+            AssertBothReturn("控件名为空", new[] { "Name", null }, oneRow);
+            Assert.Equal("控件名和值的数量不一致", NewPrint(Names, new[] { new[] { "Widget" }, oneRow[0] }).PrintMore());
         }
 
         private void AssertBothReturn(string message, string[] names, string[][] rows)
