@@ -95,6 +95,11 @@ namespace BarcodePrintDll
                 {
                     return "未传入控件值";
                 }
+                // Pass q reads row q, so each of the first printCount rows must hold a value per name.
+                if (modelValue.Length < printCount || modelValue.Take(printCount).Any(row => row.Length < modelName.Length))
+                {
+                    return "控件名和值的数量不一致";
+                }
                 //打印机
                 label.PrintSetup.PrinterName = printer;
                 //判断打印信息中的标签的数量

@@ -85,7 +85,11 @@ namespace BarcodePrintDll.Tests
             AssertBothReturn("控件名的数量不一致", new[] { "Name" }, new[] { new[] { "Widget" } });
             AssertBothReturn("控件值为空", Names, new[] { new[] { "Widget", null } });
             AssertBothReturn("控件名为空", new[] { "Name", null }, oneRow);
-            Assert.Equal("控件名和值的数量不一致", NewPrint(Names, new[] { new[] { "Widget" }, oneRow[0] }).PrintMore());
+            AssertBothReturn("控件名和值的数量不一致", Names, new[] { new[] { "Widget" }, oneRow[0] });
+            Print moreLabelsThanRows = NewPrint(Names, oneRow);
+            moreLabelsThanRows.PrintCount = 2;
+            Assert.Empty(Printed(moreLabelsThanRows.PrintOne, out string result));
+            Assert.Equal("控件名和值的数量不一致", result);
         }
 
         private void AssertBothReturn(string message, string[] names, string[][] rows)
