@@ -119,14 +119,14 @@ namespace BarcodePrintDll
                                 if (modelName[j] != null)
                                 {
                                     //判断打印信息中的标签和模板中的标签名称是否一致
-                                    if (modelName[j].Trim().ToString() == label.SubStrings[i].Name)
+                                    if (modelName[j].Trim() == label.SubStrings[i].Name)
                                     {
                                         //给相应的标签赋值
                                         if (modelValue[q][j] != null)
                                         {
                                             // Values are trimmed, so leading and trailing spaces
                                             // never reach the label.
-                                            label.SubStrings[i].Value = modelValue[q][j].Trim().ToString();
+                                            label.SubStrings[i].Value = modelValue[q][j].Trim();
                                         }
                                         else
                                         {
@@ -207,13 +207,13 @@ namespace BarcodePrintDll
                             if (modelName[j] != null)
                             {
                                 //判断打印信息中的标签和模板中的标签名称是否一致
-                                if (modelName[j].Trim().ToString() == label.SubStrings[i].Name)
+                                if (modelName[j].Trim() == label.SubStrings[i].Name)
                                 {
                                     //给相应的标签赋值
                                     if (modelValue[0][j] != null)
                                     {
                                         // Only modelValue[0] is read.
-                                        label.SubStrings[i].Value = modelValue[0][j].Trim().ToString();
+                                        label.SubStrings[i].Value = modelValue[0][j].Trim();
                                     }
                                     else
                                     {
@@ -786,29 +786,29 @@ namespace BarcodePrintDll
                 #region 判断保存路径生成不同格式的图片
                 // The type is trimmed but still case-sensitive, so "png" returns false. A null
                 // PictureSaveType throws here.
-                if (pictureSaveType.ToString().Trim() == "BMP")
+                if (pictureSaveType.Trim() == "BMP")
                 {
                     // Every format is exported at 256 colours and 96 dpi, and any existing file at
                     // PictureSavePath is replaced.
                     label.ExportImageToFile(pictureSavePath, ImageType.BMP, ColorDepth.ColorDepth256, new Resolution(96), OverwriteOptions.Overwrite);
                     return true;
                 }
-                if (pictureSaveType.ToString().Trim() == "JPEG")
+                if (pictureSaveType.Trim() == "JPEG")
                 {
                     label.ExportImageToFile(pictureSavePath, ImageType.JPEG, ColorDepth.ColorDepth256, new Resolution(96), OverwriteOptions.Overwrite);
                     return true;
                 }
-                if (pictureSaveType.ToString().Trim() == "GIF")
+                if (pictureSaveType.Trim() == "GIF")
                 {
                     label.ExportImageToFile(pictureSavePath, ImageType.GIF, ColorDepth.ColorDepth256, new Resolution(96), OverwriteOptions.Overwrite);
                     return true;
                 }
-                if (pictureSaveType.ToString().Trim() == "PNG")
+                if (pictureSaveType.Trim() == "PNG")
                 {
                     label.ExportImageToFile(pictureSavePath, ImageType.PNG, ColorDepth.ColorDepth256, new Resolution(96), OverwriteOptions.Overwrite);
                     return true;
                 }
-                if (pictureSaveType.ToString().Trim() == "IMG")
+                if (pictureSaveType.Trim() == "IMG")
                 {
                     label.ExportImageToFile(pictureSavePath, ImageType.IMG, ColorDepth.ColorDepth256, new Resolution(96), OverwriteOptions.Overwrite);
                     return true;
